@@ -30,6 +30,7 @@ public class HomeUI : MonoBehaviour
         // button.
         isUnLockMode2 = PlayerPrefs.GetInt("isUnLockMode2", 0) == 1 ? true : false;
         UnLockModeADBtn.gameObject.SetActive(!isUnLockMode2);
+        Mode2Btn.gameObject.SetActive(isUnLockMode2);
     }
     private void Start()
     {
