@@ -225,7 +225,7 @@ public static class Scenes
         sounds.gameObject.AddComponent<AudioSource>();
         sounds.mainMixer = mixer;
         (sounds.M2_BG, sounds.applaud, sounds.win, sounds.lost, sounds.buttonClick) = (Clip("mode 2 music"), Clip("applause"), Clip("win"), Clip("lost"), Clip("click"));
-        Add<AudioSource>("Music", sounds.transform).clip = Clip(music);
+        Add<AudioSource>("BGM", sounds.transform).clip = Clip(music);
         return sounds.gameObject;
     }
 
