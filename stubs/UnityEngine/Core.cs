@@ -230,7 +230,6 @@ namespace UnityEngine
         public readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
         readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
         public string state;
-        public float normalizedTime;
         AnimationClip playing;
         float clipTime;
         int fired;
@@ -250,7 +249,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             state = stateName;
-            this.normalizedTime = normalizedTime;
             clips.TryGetValue(stateName, out playing);
             clipTime = 0;
             fired = 0;
