@@ -7,10 +7,9 @@ public class EventTrigger : MonoBehaviour {
     public CameraController.CameraAngle cameraAngle;
 
     private void OnTriggerEnter(Collider other) {
-        if (other.tag == "Player") {
+        // Unity sends trigger messages to disabled scripts too, so enabled is checked here.
+        if (enabled && other.tag == "Player") {
             CameraController.instance.SwitchCamera(cameraAngle);
-            // Disabling the component ends the switch; later contacts are handled by
-            // OnTriggerEnter according to Unity's trigger rules.
             enabled = false;
         }
     }

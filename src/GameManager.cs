@@ -63,11 +63,13 @@ public class GameManager : MonoBehaviour {
         }
         FindPaths();
         // Scenes above build index 15 use the second background clip; it is set on the prefab
-        // before instantiating, so the spawned copy plays it.
+        // before instantiating, so the spawned copy plays it, and then put back.
+        AudioClip firstClip = soundManager.transform.GetChild(0).GetComponent<AudioSource>().clip;
         if (SceneManager.GetActiveScene().buildIndex > 15) {
             soundManager.transform.GetChild(0).GetComponent<AudioSource>().clip = SoundManager.instance.M2_BG;
         }
         Instantiate(soundManager);
+        soundManager.transform.GetChild(0).GetComponent<AudioSource>().clip = firstClip;
 
         // Named so other scripts can find the ad receiver with GameObject.Find.
         androidUtil= Instantiate(adObject);
@@ -134,10 +136,12 @@ public class GameManager : MonoBehaviour {
         xList.Add(xDistance);
         float xDistance1 = Vector3.Distance(point, list[1].transform.position);
         xList.Add(xDistance1);
-        // Reads list[2], so the sequence expects at least three racers when the list has more than
-        // one.
-        float xDistance2 = Vector3.Distance(point, list[2].transform.position);
-        xList.Add(xDistance2);
+        // A third racer is measured only when there is one; NaN matches no row.
+        float xDistance2 = float.NaN;
+        if (list.Count > 2) {
+            xDistance2 = Vector3.Distance(point, list[2].transform.position);
+            xList.Add(xDistance2);
+        }
         xList.Sort();
         for (int i = 0; i < xList.Count; i++) {
             // Equal distances give two racers the same row.
@@ -261,7 +265,7 @@ public class GameManager : MonoBehaviour {
     IEnumerator BonusGameOver() {
         OnGameOver?.Invoke();
         // Bonus reward is collected characters times player level, added to saved coins.
-        int coins = PlayerPrefs.GetInt("coins", 0) + (BonusCharacterController.instance.bonusCharacters.Count * PlayerPrefs.GetInt("playerLevel", 0));
+        int coins = PlayerPrefs.GetInt("coins", 0) + (BonusCharacterController.instance.bonusCharacters.Count * PlayerPrefs.GetInt("playerLevel", 1));
         PlayerPrefs.SetInt("coins", coins);
         yield return new WaitForSeconds(2f);
 

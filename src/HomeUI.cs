@@ -87,8 +87,8 @@ public class HomeUI : MonoBehaviour
         // Mutes master volume while the ad plays; both callbacks restore it to 0 dB.
         SoundManager.instance.mainMixer.SetFloat("Master Volume", -80);
 
-        // In audit mode no ad is shown and no reward is given, yet escapeType is still set to AD
-        // below.
+        // In audit mode no ad is shown and no reward is given: the volume is restored at once and
+        // escapeType is left as it was.
         if (AndroidUtil._isAudit == false)
         {
             // The first callback runs without reward; only the second invokes the pending reward.
@@ -106,6 +106,11 @@ public class HomeUI : MonoBehaviour
                 _awardEvent?.Invoke();
                 Debug.Log("视频广告成功");
             })));
+        }
+        else
+        {
+            SoundManager.instance.mainMixer.SetFloat("Master Volume", 0);
+            return;
         }
 
         // Runs straight after the call, before either callback, which set escapeType back to Home.

@@ -55,12 +55,12 @@ public class UIManager : MonoBehaviour
         if (GameManager.instance.levelType == GameManager.LevelType.Bonus)
         {
             // Coins are finished bonus characters times the stored player level, e.g. 4 × 3 = 12.
-            // With no stored level the default 0 gives 0 coins.
-            int coin = BonusCharacterController.instance.bonusCharacters.Count * PlayerPrefs.GetInt("playerLevel", 0);
+            // With no stored level the player is at level 1.
+            int coin = BonusCharacterController.instance.bonusCharacters.Count * PlayerPrefs.GetInt("playerLevel", 1);
 
             bonusCoins.text = coin.ToString();
             finished.text = BonusCharacterController.instance.bonusCharacters.Count.ToString();
-            playerLevel.text = PlayerPrefs.GetInt("playerLevel", 0).ToString();
+            playerLevel.text = PlayerPrefs.GetInt("playerLevel", 1).ToString();
         }
 
         // Fires for every level type. Only bonus levels fill in the texts.

@@ -50,8 +50,7 @@ public class anim_Popup : MonoBehaviour
             if (down)
             {
                 transform.localScale = Vector3.MoveTowards(tr.localScale, goScale * 1f, Time.deltaTime * (goScale.x) * 2.5f);
-                // Exit checks for exactly one, so a different original scale never ends the loop.
-                if (transform.localScale == Vector3.one)
+                if (transform.localScale == goScale)
                     break;
             }
         }

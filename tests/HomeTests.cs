@@ -93,6 +93,8 @@ public class HomeTests : GameTest
         Run("click WatchAd");
         AndroidUtil._isAudit = false;
         Assert.Equal(0, PlayerPrefs.GetInt("coins"));
+        SoundManager.instance.mainMixer.GetFloat("Master Volume", out master);
+        Assert.Equal(0f, master);
 
         Run("click WatchAd click UnlockMode2");
         Assert.Equal((30, "30"), (PlayerPrefs.GetInt("coins"), Text("Coins")));

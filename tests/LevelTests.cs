@@ -12,6 +12,15 @@ public class LevelTests : GameTest
     static List<GameObject> Racers => GameManager.instance.players.Concat(GameManager.instance.finishedPlayers).Distinct().ToList();
     static RectTransform TrackerOf(GameObject racer) => racer.GetComponent<CharacterController>().trackerPortrait.GetComponent<RectTransform>();
 
+    static void AssertTrackerRows(List<GameObject> racers)
+    {
+        Vector3 point = racers[0].transform.TransformPoint(Vector3.right * 2);
+        List<GameObject> rows = racers.OrderBy(r => Vector3.Distance(point, r.transform.position)).ToList();
+        foreach (GameObject racer in racers) {
+            Assert.Equal(0.3f * rows.IndexOf(racer) + 0.3f, TrackerOf(racer).anchorMin.y, 4);
+        }
+    }
+
     [Fact]
     public void StartSpawnsOneRacerPerLaneCountsDownAndPlacesTrackers()
     {
@@ -21,12 +30,8 @@ public class LevelTests : GameTest
         Assert.Equal(new[] { "Player", "Enemy", "Enemy" }, racers.Select(r => r.tag));
         Assert.Equal(3, racers.Select(r => r.transform.position.x).Distinct().Count());
         Assert.Same(racers[0].transform, LiveCamera().m_Follow);
-        Vector3 point = racers[0].transform.TransformPoint(Vector3.right * 2);
-        List<GameObject> rows = racers.OrderBy(r => Vector3.Distance(point, r.transform.position)).ToList();
         Run("wait 0.1");
-        foreach (GameObject racer in racers) {
-            Assert.Equal(0.3f * rows.IndexOf(racer) + 0.3f, TrackerOf(racer).anchorMin.y, 4);
-        }
+        AssertTrackerRows(racers);
 
         Run("wait 2.35");
         Assert.Equal("sound: three\nsound: two\nsound: one", string.Join("\n", Printed().Split('\n').Where(l => l.StartsWith("sound: ") && !l.Contains("music"))).Trim());
@@ -36,6 +41,13 @@ public class LevelTests : GameTest
         Run("wait 1");
         Assert.All(racers, r => Assert.Equal(r.transform.position.z / 100, TrackerOf(r).anchorMin.x, 4));
         Assert.True(racers[0].transform.position.z > 10);
+
+        // A level with two lanes: one player, one enemy, both with rows.
+        System.Action level = EngineHost.scenes[2];
+        EngineHost.scenes[2] = () => { level(); GameObject.Find("Lane2").SetActive(false); };
+        Run("load 2 wait 0.2");
+        Assert.Equal(2, GameManager.instance.players.Count);
+        AssertTrackerRows(GameManager.instance.players);
     }
 
     [Fact]
@@ -120,6 +132,12 @@ public class LevelTests : GameTest
         Assert.Equal(25, PlayerPrefs.GetInt("coins"));
         Assert.Equal(("15", "5", "3"), (Text("BonusCoins"), Text("Collected"), Text("PlayerLevel")));
         Assert.Contains("sound: win", Printed());
+
+        // A new player is at level 1.
+        PlayerPrefs.DeleteAll();
+        Run("load 10 hold wait 13");
+        Assert.Equal(5, PlayerPrefs.GetInt("coins"));
+        Assert.Equal(("5", "1"), (Text("BonusCoins"), Text("PlayerLevel")));
     }
 
     [Fact]
