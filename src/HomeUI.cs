@@ -28,7 +28,7 @@ public class HomeUI : MonoBehaviour
         androidUtil = GameObject.Find("androidReceiverObj").GetComponent<AndroidUtil>();
         // A stored 1 means mode 2 is unlocked; any other value hides Mode2 and shows the ad
         // button.
-        isUnLockMode2 = PlayerPrefs.GetInt("isUnLockMode2", 0) == 1 ? true : false;
+        isUnLockMode2 = PlayerPrefs.GetInt("isUnLockMode2", 0) == 1;
         UnLockModeADBtn.gameObject.SetActive(!isUnLockMode2);
         Mode2Btn.gameObject.SetActive(isUnLockMode2);
     }

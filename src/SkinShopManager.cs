@@ -55,10 +55,8 @@ public class SkinShopManager : MonoBehaviour {
         skinHolders[1].SetSkin(skinList[id]);
 
         if (id < skinList.Count - 1) {
-            if (id < skinList.Count - 1) {
-                skinHolders[2].gameObject.SetActive(true);
-                skinHolders[2].SetSkin(skinList[id+1]);
-            }
+            skinHolders[2].gameObject.SetActive(true);
+            skinHolders[2].SetSkin(skinList[id+1]);
         } else {
             skinHolders[2].gameObject.SetActive(false);
         }
